@@ -25,6 +25,11 @@ namespace Prinetia
         /// </summary>
         public ListBox lista = new ListBox();
         /// <summary>
+        /// Przycisk usuwający wybraną interakcję
+        /// </summary>
+        public Button usun = new Button();
+
+        /// <summary>
         /// Tworzy okno i wczytuje interakcje z pliku
         /// </summary>
         /// <param name="path">Ścieżka pliku z interakcjami</param>
@@ -38,7 +43,17 @@ namespace Prinetia
             panel.Dock = DockStyle.Right;
             panel.Width = 220;
             lista.Dock = DockStyle.Fill;
+            usun.Text = "Usuń";
+            usun.Dock = DockStyle.Bottom;
+            usun.Click += (s, e) =>
+            {
+                if (lista.SelectedIndex < 0)
+                    return;
+                Usun(root, Wezly(root)[lista.SelectedIndex]);
+                Odswiez();
+            };
             panel.Controls.Add(lista);
+            panel.Controls.Add(usun);
 
             chart.Dock = DockStyle.Fill;
             chart.SizeChanged += (s, e) => Rysuj();
@@ -106,6 +121,23 @@ namespace Prinetia
             foreach (Node node in Wezly(root))
                 node.data.PrintSubtitles(bitmap, height, width);
             return bitmap;
+        }
+
+        /// <summary>
+        /// Usuwa interakcję - jej dzieci zajmują jej miejsce u rodzica - i przelicza kąty całego drzewa
+        /// </summary>
+        /// <param name="root">Korzeń drzewa</param>
+        /// <param name="ja">Usuwany węzeł</param>
+        public static void Usun(Node root, Node ja)
+        {
+            int index = ja.parent.childrens.IndexOf(ja);
+            ja.parent.childrens.RemoveAt(index);
+            ja.parent.childrens.InsertRange(index, ja.childrens);
+            foreach (Node child in ja.childrens)
+                child.parent = ja.parent;
+            root.data.ReInit(root);
+            foreach (Node node in Wezly(root))
+                node.data.ReInit(node);
         }
 
         //odświeża listę interakcji i wykres

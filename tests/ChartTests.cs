@@ -82,5 +82,18 @@ namespace Prinetia.Tests
                 Assert.True(Ciemny(bitmap, 200, 450, 8));
             }
         }
+
+        [Fact]
+        public void DeletingAnInteractionMovesItsChildrenOneRingInAndRecomputesAngles()
+        {
+            Node root = Wczytaj();
+            Node a = root.childrens[0], a1 = a.childrens[0], a1a = a1.childrens[0], a2 = a.childrens[1], b = root.childrens[1];
+            MainForm.Usun(root, a);
+            Assert.Equal(new[] { "A1", "A1a", "A2", "B" }, MainForm.Wezly(root).ConvertAll(n => n.data.text));
+            Assert.Same(root, a1.parent);
+            Assert.Same(root, a2.parent);
+            Assert.Equal(new long[] { 1, 2, 1, 1 }, new[] { a1.data.deep, a1a.data.deep, a2.data.deep, b.data.deep });
+            Katy(new float[] { 0, 180, 0, 90, 180, 90, 270, 144 }, a1, a1a, a2, b);
+        }
     }
 }
