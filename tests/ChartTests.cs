@@ -7,7 +7,7 @@ namespace Prinetia.Tests
 {
     public class ChartTests
     {
-        // A 60 (A1 50, A2 25 after A1's own child), pusta linia, B 40 w kolorze #RRGGBB
+        // A 60 (A1 50 z dzieckiem A1a 50, potem A2 25), pusta linia, B 40 w kolorze #RRGGBB
         static Node Wczytaj()
         {
             string path = Path.GetTempFileName();
