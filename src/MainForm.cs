@@ -152,7 +152,11 @@ namespace Prinetia
         private void Rysuj()
         {
             if (chart.Width > 0 && chart.Height > 0)
+            {
+                Image stary = chart.Image;
                 chart.Image = Rysuj(root, chart.Width, chart.Height);
+                stary?.Dispose();
+            }
         }
     }
 }
